@@ -70,7 +70,7 @@ namespace MediaConversion
         {
             // Formats other than Mp3 and OggVorbis fall through both checks, and then no output is
             // produced.
-            if (outputAudioFormat == AudioFormat.Mp3)
+            if (outputAudioFormat == AudioFormat.MP3)
             {
                 CallFfmpeg(audioInputPath, fileToWriteTo, "mp3", "mp3");
             }
@@ -108,7 +108,7 @@ namespace MediaConversion
         {
             // width and height never reach the tool, and a format not listed here produces no
             // output.
-            if (outputVideoFormat == VideoFormat.Mp4)
+            if (outputVideoFormat == VideoFormat.MP4)
             {
                 CallFfmpeg(videoInputPath, fileToWriteTo, "mp4", "mp4");
             }

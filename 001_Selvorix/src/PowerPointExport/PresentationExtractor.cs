@@ -261,7 +261,7 @@ namespace PowerPointExport
 
                     slide.Export(path, format.ToString(), (Int32)(width * scaleX), (Int32)(height * scaleY));
                     paths.Add(path);
-                    converter.RaiseThumbItemProcess(number, sourcePresentation.Slides.Count, path);
+                    converter.RaiseThumbItemProcess(number - 1, sourcePresentation.Slides.Count, path);
                 }
 
                 return paths;

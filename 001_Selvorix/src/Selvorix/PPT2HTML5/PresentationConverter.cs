@@ -197,8 +197,7 @@ namespace Selvorix.PPT2HTML5
             {
                 // проверка версии установленной PowerPoint
                 Application objPPT =
-                    (Application)Activator.CreateInstance( Type.GetTypeFromCLSID(
-                                       new Guid( "91493441-5A91-11CF-8700-00AA0060263B" ) ) );
+                    new Application();
                 // Only the major part before the first dot is kept, so "14.0.6023" becomes 14 and
                 // is cast to the PowerPointVersion enum.
                 ppVersion =

@@ -27,14 +27,16 @@ namespace Selvorix.PPT2HTML5.Helpers
         /// </summary>
         public static IEnumerable<int> ParseRangeInternal(String s, int minValue, int maxValue)
         {
-            String pattern = @"(?(\d+(?(?!\s*-\s*\d+)	#  single number
-                                 |                     #    else
-                              \s*-\s*                  #      find number -
-                              (?(?=\d+\s*,)|\d+))      #      find second number
-                           |                           #    else
-                               -                       #   find standalone -
-                               (?(?=\s*\d+)(?<=,)\d+)  #      find second number 
-                           )";
+            String pattern = @"(?((?>\d+)(?!\s*-))         #  single number
+                                  (?<digits>\d+)
+                              |                        #    else
+                              (?(\d)                   #      find number -
+                                  (?<start>\d+)\s*-\s*
+                                  (?<end>\d*)          #      find second number
+                              |                        #    else
+                                  -\s*                 #   find standalone -
+                                  (?<end>\d+)          #      find second number
+                              ))";
 
 
             // IgnorePatternWhitespace lets the pattern's layout and # comments be ignored by the

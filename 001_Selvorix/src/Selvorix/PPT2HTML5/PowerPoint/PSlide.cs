@@ -5,7 +5,6 @@ namespace Selvorix.PPT2HTML5.PowerPoint
     using System.Collections.Generic;
 
     using DocumentFormat.OpenXml.Drawing;
-    using DocumentFormat.OpenXml.PowerPoint;
 
     using System.Xml.Serialization;
 

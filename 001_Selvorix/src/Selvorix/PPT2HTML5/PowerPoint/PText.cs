@@ -4,7 +4,6 @@ namespace Selvorix.PPT2HTML5.PowerPoint
 
 
     using DocumentFormat.OpenXml.Drawing;
-    using DocumentFormat.OpenXml.PowerPoint;
 
     using System.Xml.Serialization;
 
