@@ -33,8 +33,8 @@ namespace EVVEVAN.BrivaLor.Pptx2Html5
                 {
                     // A running conversion is marked aborted before shutdown; other statuses stay
                     // unchanged.
-                    if (ViewModel.ConversionStatus == ConversionStatus.Running)
-                        ViewModel.ConversionStatus = ConversionStatus.Aborted;
+                    if (ViewModel.ConversionStatus == ConversionStatus.STARTED)
+                        ViewModel.ConversionStatus = ConversionStatus.ABORTED_BY_USER;
                     Application.Current.Shutdown();
                 }
         }
@@ -48,7 +48,7 @@ namespace EVVEVAN.BrivaLor.Pptx2Html5
         {
             // The view model's back command runs before navigating to the settings page.
             ViewModel.BackCommand.Execute(null);
-            NavigationService.Navigate(new System.Uri("PreferencesView.xaml",System.UriKind.RelativeOrAbsolute));
+            NavigationService.Navigate(new ConfigurationView(DataContext));
         }
     }
 }

@@ -429,7 +429,7 @@ namespace PowerPointExport
 
             String title = "";
             foreach (Shape shape in sourceSlide.Shapes)
-                if (shape.Type == MsoShapeType.msoPlaceholder && shape.HasTextFrame == MsoTriState.msoTrue)
+                if (PlaceholderClassifier.Classify(shape) == PlaceholderType.Title && shape.HasTextFrame == MsoTriState.msoTrue)
                     title = shape.TextFrame.TextRange.Text;
             title = title.Replace("(C) Cópia", "");
             currentSlide.Title = title;
