@@ -1,3 +1,3 @@
-// Every PresentationConverter resets the shared temp folder selvorix_presentations when it is made,
-// so test classes must not run in parallel.
+// Converters made at the same time race to write the licence's first-use file when it is new, so
+// test classes must not run in parallel.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]

@@ -1,11 +1,14 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using DocumentFormat.OpenXml.Packaging;
 using PowerPointExport;
 using Selvorix.PPT2HTML5;
 using Selvorix.PPT2HTML5.PowerPoint;
 using Xunit;
+using P = DocumentFormat.OpenXml.Presentation;
 
 namespace Selvorix.Tests
 {
@@ -15,11 +18,11 @@ namespace Selvorix.Tests
         private static readonly string Deck = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", "deck.pptx");
         private readonly PresentationConverter converter = new PresentationConverter();
 
-        private PPresentation Convert()
+        private PPresentation Convert(string path = null)
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
-            converter.OpenPresentation(Deck);
-            return new PresentationExtractor(converter).ConvertPresentation(Deck);
+            converter.OpenPresentation(path ?? Deck);
+            return new PresentationExtractor(converter).ConvertPresentation(path ?? Deck);
         }
 
         [Fact]
@@ -55,6 +58,34 @@ namespace Selvorix.Tests
             Assert.Equal("@1#0.5s#0s#0#fadeIn#0", shapes[0].Anim);
             Assert.Equal("@1#0.75s#0.25s#1#flyInLeft#0", shapes[3].Anim);
             Assert.Null(shapes[1].Anim);
+        }
+
+        [Fact]
+        public void ConvertPresentation_MapsEmphasisAnimationsToEmphasisCss()
+        {
+            string copy = Path.Combine(Path.GetTempPath(), "selvorix-emphasis.pptx");
+            File.Copy(Deck, copy, true);
+            using (PresentationDocument document = PresentationDocument.Open(copy, true))
+            {
+                // The fade entrance of slide 3's first shape becomes a spin emphasis.
+                P.CommonTimeNode fade = document.PresentationPart.SlideParts.SelectMany(part => part.Slide.Descendants<P.CommonTimeNode>())
+                    .Single(node => node.PresetClass != null && node.PresetId.Value == 10);
+                fade.PresetClass = P.TimeNodePresetClassValues.Emphasis;
+                fade.PresetId = 8;
+            }
+
+            Assert.Equal("@1#0.5s#0s#0#spin#2", Convert(copy).Slides[2].Shapes[0].Anim);
+            File.Delete(copy);
+        }
+
+        [Fact]
+        public void ConvertPresentation_KeepsItsJobFolderWhenAnotherConverterStarts()
+        {
+            PPresentation presentation = Convert();
+
+            new PresentationConverter();
+
+            Assert.NotEmpty(Directory.GetFiles(presentation.TempDataImagesFolder));
         }
 
         [Fact]

@@ -51,9 +51,9 @@ namespace Selvorix.Tests
             Assert.Equal(new object[] { false, 44f, "#000000" }, new object[] { agenda.IsBold, agenda.TextSize, agenda.TextColor });
             Assert.Equal(new object[] { 20f, "#333333" }, new object[] { Run(second, "Revenue ").TextSize, Run(second, "Revenue ").TextColor });
 
-            // No typeface is installed or registered here, so every run is renamed to the last fallback.
-            Assert.Equal(new[] { "Microsoft YaHei" }, presentation.Slides.SelectMany(Texts).Select(item => item.TextFont).Distinct());
-            Assert.Equal(new[] { "Microsoft YaHei" }, presentation.UsedFonts.Keys);
+            // No typeface is installed or registered here, so every run is renamed to the default font.
+            Assert.Equal(new[] { "Arial" }, presentation.Slides.SelectMany(Texts).Select(item => item.TextFont).Distinct());
+            Assert.Equal(new[] { "Arial" }, presentation.UsedFonts.Keys);
 
             // Symbol bullet, then the list number; the bullet sits at the text's left edge (36 pt box + 27 pt marL).
             PParagraph[] list = second.Shapes.Single(shape => shape.Paragraphs.Count == 3).Paragraphs.ToArray();

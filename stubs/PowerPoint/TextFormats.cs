@@ -312,7 +312,7 @@ namespace Microsoft.Office.Interop.PowerPoint
 
 	/// <summary>
 	/// The a:hlinkClick (or a:hlinkMouseOver) of the range's first run: ppaction://hlinkshowjump gives
-	/// the slide-show jumps, ppaction://hlinksldjump a hyperlink whose SubAddress is "id,index,title" of
+	/// the slide-show jumps, ppaction://hlinksldjump a hyperlink with an empty Address whose SubAddress is "id,index,title" of
 	/// the target slide, a plain link a hyperlink to the relationship's external target.
 	/// </summary>
 	internal class TextActionSetting : ActionSetting
@@ -353,7 +353,6 @@ namespace Microsoft.Office.Interop.PowerPoint
 			else if (kind.StartsWith("ppaction://hlinksldjump", StringComparison.OrdinalIgnoreCase))
 			{
 				action = PpActionType.ppActionHyperlink;
-				address = null;
 				OpenXmlPart target = null;
 				try { target = part.GetPartById(id); }
 				catch (ArgumentOutOfRangeException) { }

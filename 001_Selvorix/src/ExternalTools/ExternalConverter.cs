@@ -61,16 +61,18 @@ namespace ExternalTools
                 // Expected output path: same base name with .wav, e.g. "intro.mp3" gives
                 // "intro.wav" in the temp folder.
                 var tempWavFile = Path.Combine(presentation.TempFolder, Path.GetFileNameWithoutExtension(mp3) + ".wav");
-                var process = new System.Diagnostics.Process();
-                process.StartInfo.FileName = Path.Combine(new string[] { presentation.TempFolder + "\\" + "mp3.exe" });
-                process.StartInfo.UseShellExecute = false;
-                process.StartInfo.CreateNoWindow = true;
-                process.StartInfo.RedirectStandardOutput = false;
-                process.StartInfo.Arguments = "-f \"" + tempMp3File + "\"";
-                process.Start();
-                // Blocks with no timeout; a hung tool stalls the caller indefinitely. The exit
-                // code is not checked, only whether the .wav exists for the copy below.
-                process.WaitForExit();
+                using (var process = new System.Diagnostics.Process())
+                {
+                    process.StartInfo.FileName = Path.Combine(new string[] { presentation.TempFolder + "\\" + "mp3.exe" });
+                    process.StartInfo.UseShellExecute = false;
+                    process.StartInfo.CreateNoWindow = true;
+                    process.StartInfo.RedirectStandardOutput = false;
+                    process.StartInfo.Arguments = "-f \"" + tempMp3File + "\"";
+                    process.Start();
+                    // Blocks with no timeout; a hung tool stalls the caller indefinitely. The exit
+                    // code is not checked, only whether the .wav exists for the copy below.
+                    process.WaitForExit();
+                }
 
                 File.Copy(tempWavFile, output, true);
                 return true;
@@ -96,17 +98,19 @@ namespace ExternalTools
 
                 var tempOggFile = Path.Combine(presentation.TempFolder, Path.GetFileNameWithoutExtension(wav) + ".ogg");
 
-                var process = new System.Diagnostics.Process();
-                process.StartInfo.FileName = Path.Combine(new string[] { presentation.TempFolder + "\\" + "ogg.exe" });
-                process.StartInfo.UseShellExecute = false;
-                process.StartInfo.CreateNoWindow = true;
-                process.StartInfo.RedirectStandardOutput = false;
-                // Output path is passed explicitly with -o so the copy below finds the file at the
-                // expected name.
-                process.StartInfo.Arguments = "-q -f \"" + tempWavFile + "\"" + " -o " + "\"" + tempOggFile + "\"" + " -b 18000 -m 40";
+                using (var process = new System.Diagnostics.Process())
+                {
+                    process.StartInfo.FileName = Path.Combine(new string[] { presentation.TempFolder + "\\" + "ogg.exe" });
+                    process.StartInfo.UseShellExecute = false;
+                    process.StartInfo.CreateNoWindow = true;
+                    process.StartInfo.RedirectStandardOutput = false;
+                    // Output path is passed explicitly with -o so the copy below finds the file at the
+                    // expected name.
+                    process.StartInfo.Arguments = "-q -f \"" + tempWavFile + "\"" + " -o " + "\"" + tempOggFile + "\"" + " -b 18000 -m 40";
 
-                process.Start();
-                process.WaitForExit();
+                    process.Start();
+                    process.WaitForExit();
+                }
 
                 File.Copy(tempOggFile, output, true);
                 return true;

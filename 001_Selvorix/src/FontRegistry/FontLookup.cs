@@ -38,6 +38,8 @@ namespace FontRegistry
 			appPathsPermission.Assert();
 			var key = localMachine.OpenSubKey(appPathsKeyPath, false);
 			relativePath = FindRegisteredPath(programName, key);
+			if (key != null)
+				key.Close();
 			// The Office key is searched only when App Paths gave nothing.
 			if((((relativePath) == (string.Empty))))
 			{
@@ -45,9 +47,13 @@ namespace FontRegistry
 				{
 					officeKeyPath = "SOFTWARE\\Microsoft\\Office";
 					var officePermission = new System.Security.Permissions.RegistryPermission(System.Security.Permissions.RegistryPermissionAccess.AllAccess, "HKEY_LOCAL_MACHINE\\" + officeKeyPath);
+					// A frame holds one Assert at a time, so the App Paths one is reverted first.
+					System.Security.CodeAccessPermission.RevertAssert();
 					officePermission.Assert();
 					key = localMachine.OpenSubKey(officeKeyPath, false);
 					relativePath = FindRegisteredPath(programName, key);
+					if (key != null)
+						key.Close();
 				}
 				catch 
 				{

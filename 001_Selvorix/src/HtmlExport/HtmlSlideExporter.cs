@@ -205,7 +205,7 @@ namespace HtmlExport {
                         // Write SOUND and sound list to shape list
 
                         XAttribute soundAttribute = new XAttribute((XName)Strings.StringTable.Get(16828), ((Object)((Strings.StringTable.Get(16846) 
-                                        + elementNumber + Strings.StringTable.Get(16874)))));
+                                        + shapeId + Strings.StringTable.Get(16874)))));
                         shapeElement.Add(((Object)(soundAttribute)));
                         shapeElement.Add(((Object)(soundElement)));
                     }
@@ -386,11 +386,11 @@ namespace HtmlExport {
                             
                 Stream templateStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(Strings.StringTable.Get(20042));
                 
-                StreamReader reader = new System.IO.StreamReader(templateStream);
-                
                 string template;
                 
-                template = reader.ReadToEnd();
+                using (StreamReader reader = new System.IO.StreamReader(templateStream)) {
+                    template = reader.ReadToEnd();
+                }
                 // load template file (if any)
                 if (!string.IsNullOrWhiteSpace(converter.Settings.HtmlTemplateFilePath) && File.Exists(converter.Settings.HtmlTemplateFilePath)) {
                     template = File.ReadAllText(converter.Settings.HtmlTemplateFilePath);
@@ -419,14 +419,14 @@ namespace HtmlExport {
 
                 // Extract library & scripts
                             
-                Stream libraryStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(Strings.StringTable.Get(20566));
-                
                 // Scripts are unpacked into the temporary presentation folder, and only the data,
                 // CSS and script folders are copied next to the output. The output HTML is written
                 // before these copies, so a failure here still leaves the page on disk.
-                ZipFile library = ZipFile.Read(libraryStream);
-                
-                library.ExtractAll(presentation.TempPresFolder);
+                using (Stream libraryStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(Strings.StringTable.Get(20566)))
+                using (ZipFile library = ZipFile.Read(libraryStream)) {
+                    
+                    library.ExtractAll(presentation.TempPresFolder);
+                }
                 
                 string outputFolder = System.IO.Path.GetDirectoryName(outputPath);
                 

@@ -12,8 +12,9 @@ namespace Imaging
 		{
 			using (var ms = new MemoryStream())
 			{
-				// Saves in the image's own original format, so the encoded bytes keep that format.
-				image.Save(ms, image.RawFormat);
+				// Saves in the image's own original format, so the encoded bytes keep that format. An
+				// in-memory bitmap has no encoder of its own and is saved as PNG.
+				image.Save(ms, image.RawFormat.Equals(ImageFormat.MemoryBmp) ? ImageFormat.Png : image.RawFormat);
 				return Convert.ToBase64String(ms.ToArray());
 			}
 		}

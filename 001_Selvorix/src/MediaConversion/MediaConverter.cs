@@ -115,7 +115,7 @@ namespace MediaConversion
 
             if (outputVideoFormat == VideoFormat.OggTheora)
             {
-                CallFfmpeg(videoInputPath, fileToWriteTo, "ogv", "ogv result");
+                CallFfmpeg(videoInputPath, fileToWriteTo, "ogv", "ogv");
             }
 
             if (outputVideoFormat == VideoFormat.WebM)
@@ -170,25 +170,27 @@ namespace MediaConversion
             {
                 CheckFfmpegInitialization();
 
-                var process = new Process();
-                process.StartInfo.FileName = System.IO.Path.Combine(Path);
-                process.StartInfo.UseShellExecute = false;
-                process.StartInfo.CreateNoWindow = true;
+                using (var process = new Process())
+                {
+                    process.StartInfo.FileName = System.IO.Path.Combine(Path);
+                    process.StartInfo.UseShellExecute = false;
+                    process.StartInfo.CreateNoWindow = true;
 
-                process.StartInfo.RedirectStandardOutput = false;
+                    process.StartInfo.RedirectStandardOutput = false;
 
-                // filename is worked out here, yet the command line below takes outputFileName
-                // unchanged.
-                var filename = System.IO.Path.ChangeExtension(outputFileName, extension);
+                    // filename is worked out here, yet the command line below takes outputFileName
+                    // unchanged.
+                    var filename = System.IO.Path.ChangeExtension(outputFileName, extension);
 
-                // Both paths go inside double quotes, so any quotes in them are removed first to
-                // keep each one a single argument.
-                var arguments = string.Format("-y -f concat -safe 0 -i \"{0}\" outfile -design {1} \"{2}\"", StripQuotes(path), designation, StripQuotes(outputFileName));
-                process.StartInfo.Arguments = arguments;
-                process.Start();
-                // Blocks until the tool exits; its exit code is never read, so a conversion that
-                // fails still returns normally.
-                process.WaitForExit();
+                    // Both paths go inside double quotes, so any quotes in them are removed first to
+                    // keep each one a single argument.
+                    var arguments = string.Format("-y -i \"{0}\" -f {1} \"{2}\"", StripQuotes(path), designation, StripQuotes(outputFileName));
+                    process.StartInfo.Arguments = arguments;
+                    process.Start();
+                    // Blocks until the tool exits; its exit code is never read, so a conversion that
+                    // fails still returns normally.
+                    process.WaitForExit();
+                }
             }
             catch (Exception)
             {

@@ -147,7 +147,9 @@ namespace PowerPointExport
         private void LoadEffectSettings()
         {
             Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("Selvorix.PPT2HTML5.Settings.xml");
-            String xml = new StreamReader(stream).ReadToEnd();
+            String xml;
+            using (StreamReader reader = new StreamReader(stream))
+                xml = reader.ReadToEnd();
             XDocument document = XDocument.Parse(xml);
             String localPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Settings\Settings.xml");
             if (File.Exists(localPath))
@@ -300,7 +302,7 @@ namespace PowerPointExport
                                     if (string.IsNullOrWhiteSpace(fallback))
                                     {
                                         fallback = FontLookup.GetFontFilePath(defaultFontName);
-                                        run.Font.Name = "Microsoft YaHei";
+                                        run.Font.Name = defaultFontName;
                                     }
 
                                     Presentation.UsedFonts[run.Font.Name] = fallback;
@@ -326,7 +328,9 @@ namespace PowerPointExport
                 if (Presentation.TempDataImagesFolder.Length + @"\{00000000-0000-0000-0000-000000000000}".Length >= 248)
                     throw new Exception("Output directory name is too long.");
 
-                OpenPresentation(path);
+                PresentationOpenedResult opened = OpenPresentation(path);
+                if (opened.IsErrorReturned)
+                    throw new Exception(opened.ErrorMessage);
                 CollectUsedFonts();
 
                 imageCounter = 1;
@@ -338,9 +342,8 @@ namespace PowerPointExport
                 {
                     sourcePresentation.SaveCopyAs(Presentation.TempPresFilePath, PpSaveAsFileType.ppSaveAsOpenXMLPresentation, MsoTriState.msoTrue);
 
-                    Ionic.Zip.ZipFile zip = new Ionic.Zip.ZipFile(Presentation.TempPresFilePath);
-
-                    zip.ExtractAll(Presentation.TempPresFolder);
+                    using (Ionic.Zip.ZipFile zip = new Ionic.Zip.ZipFile(Presentation.TempPresFilePath))
+                        zip.ExtractAll(Presentation.TempPresFolder);
                 }
                 catch (Exception ex)
                 {
@@ -402,7 +405,11 @@ namespace PowerPointExport
                 }
                 catch { }
             }
-            catch (Exception ex) { throw new Exception(ex.Message); }
+            catch (Exception ex)
+            {
+                ClosePowerPoint();
+                throw new Exception(ex.Message);
+            }
             return Presentation;
         }
 
@@ -615,7 +622,7 @@ namespace PowerPointExport
                                                 {
                                                     Hyperlink hyperlink = run.ActionSettings[PpMouseActivation.ppMouseClick].Hyperlink;
                                                     text.TextLinkAddress = hyperlink.Address;
-                                                    if(text.TextLinkAddress != null)
+                                                    if(!String.IsNullOrEmpty(text.TextLinkAddress))
                                                         text.ActionType = PActionType.Hyperlink;
                                                     else
                                                     {
@@ -713,20 +720,20 @@ namespace PowerPointExport
                 }
                 else if (converter.Environment.PowerPointVersion.Value != PowerPointVersion.PowerPoint_2003 && sourceShape.Type == MsoShapeType.msoSmartArt)
                 {
-                    String smartArtPath = Presentation.TempDataImagesFolder + @"\image" + imageCounter + ".emf";
+                    String smartArtPath = Presentation.TempDataImagesFolder + @"\image" + imageCounter + ".png";
 
                     ExportSmartArt(smartArtPath);
-                    currentShape.ImagePath = String.Format("image{0}.emf", imageCounter);
+                    currentShape.ImagePath = String.Format("image{0}.png", imageCounter);
 
                     shapeCounter++;
                     imageCounter++;
                 }
                 else if (converter.Environment.PowerPointVersion.Value != PowerPointVersion.PowerPoint_2003 && sourceShape.Type == MsoShapeType.msoPlaceholder && sourceShape.PlaceholderFormat.ContainedType == MsoShapeType.msoSmartArt)
                 {
-                    String placeholderPath = Presentation.TempDataImagesFolder + @"\image" + imageCounter + ".emf";
+                    String placeholderPath = Presentation.TempDataImagesFolder + @"\image" + imageCounter + ".png";
 
                     ExportSmartArt(placeholderPath);
-                    currentShape.ImagePath = String.Format("image{0}.emf", imageCounter);
+                    currentShape.ImagePath = String.Format("image{0}.png", imageCounter);
 
                     shapeCounter++;
                     imageCounter++;
@@ -1077,7 +1084,7 @@ namespace PowerPointExport
                             animation.EffectType = PAnimationEffectType.Special;
                         else
                         {
-                            if ("EmphasisEffect".IndexOf(animation.EffectName.ToString()) != -1)
+                            if (emphasisEffects.Any(effect => effect.EffectName == animation.EffectName))
                             {
                                 animation.EffectType = PAnimationEffectType.Empahsis;
                                 animation.ZOrder = "Empahsis";

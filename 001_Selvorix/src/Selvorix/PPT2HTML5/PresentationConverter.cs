@@ -281,7 +281,7 @@ namespace Selvorix.PPT2HTML5
                 }
                 // Relative paths are resolved against the current directory at the moment of this
                 // call.
-                _htmlPath =
+                htmlPath =
                     Path.GetFullPath( htmlPath );
 
                 //проверка лицензионного ключа
@@ -316,7 +316,7 @@ namespace Selvorix.PPT2HTML5
                 var document = presentationExtractor.ConvertPresentation(_presentationPath);
 
                 string resultHtmlDirectory =
-                    Path.GetDirectoryName( _htmlPath );
+                    Path.GetDirectoryName( htmlPath );
 
                 // The HTML exporter writes into this directory, so it is created beforehand.
                 // CreateDirectory also makes any missing parent directories.
@@ -328,20 +328,20 @@ namespace Selvorix.PPT2HTML5
                 HtmlSlideExporter generator =
                     new HtmlSlideExporter( document, this );
 
-                generator.ExportSlides( _htmlPath );
+                generator.ExportSlides( htmlPath );
 
                 // The XML copy of the document model is written next to the HTML file with the
                 // same name and the .xml extension.
                 if( Settings.GenerateXml )
                 {
                     using( XmlWriter writer =
-                        XmlWriter.Create( Path.ChangeExtension( _htmlPath, "xml" ) ) )
+                        XmlWriter.Create( Path.ChangeExtension( htmlPath, "xml" ) ) )
                     {
                         new XmlSerializer( document.GetType() ).Serialize(
                             writer, document );
                     }
                 }
-                result.HtmlPath = _htmlPath;
+                result.HtmlPath = htmlPath;
 
                 return result;
             }
@@ -466,17 +466,17 @@ namespace Selvorix.PPT2HTML5
                     float scale2 =
                         0;
 
-                    // A taller box fits by width and a wider box fits by height, and both axes
-                    // then share the same factor. For example, 800x600 on a 720x540 slide uses 600
-                    // / 540 ≈ 1.11 for both axes.
-                    if( maxHeight > maxWidth )
+                    // A box taller than the slide's shape fits by width and a wider one fits by
+                    // height, and both axes then share the same factor. For example, 800x600 on a
+                    // 960x540 slide uses 800 / 960 ≈ 0.83 for both axes.
+                    if( maxHeight * GetOpenedResult().Presentation.Width > maxWidth * GetOpenedResult().Presentation.Height )
                     {
                         scale1 =
                             (float)( maxWidth / ( GetOpenedResult().Presentation.Width * 0.01 ) * 0.01 );
                         scale2 =
                             scale1;
                     }
-                    else if( maxHeight < maxWidth )
+                    else if( maxHeight * GetOpenedResult().Presentation.Width < maxWidth * GetOpenedResult().Presentation.Height )
                     {
                         scale2 =
                             (float)( maxHeight / ( GetOpenedResult().Presentation.Height * 0.01 ) * 0.01 );
@@ -485,9 +485,8 @@ namespace Selvorix.PPT2HTML5
                     }
                     else
                     {
-                        // When the limits are equal, width and height are scaled separately, so
-                        // the image takes the box's exact shape even if the slide's proportions
-                        // differ.
+                        // When the box has the slide's proportions, width and height are scaled
+                        // separately and come to the same factor.
                         scale1 =
                             (float)( maxWidth / ( GetOpenedResult().Presentation.Width * 0.01 ) * 0.01 );
                         scale2 =

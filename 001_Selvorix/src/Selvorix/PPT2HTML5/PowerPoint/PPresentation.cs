@@ -222,8 +222,8 @@ namespace Selvorix.PPT2HTML5.PowerPoint
         }
 
         /// <summary>
-        /// Constructing always touches the file system; creating one instance resets the shared
-        /// root folder.
+        /// Constructing always touches the file system; creating one instance resets its own job
+        /// folder under the shared root.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PPresentation()
@@ -237,9 +237,9 @@ namespace Selvorix.PPT2HTML5.PowerPoint
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateFolders()
         {
-            // Resets the shared root, which can remove other jobs' folders and previously
-            // extracted tools; must run before the per-job folders are ensured.
-            FileHelper.ResetDirectory(TempFolder);
+            // Resets only this job's folder under the shared root, so other jobs' folders and
+            // previously extracted tools stay; must run before the per-job folders are ensured.
+            FileHelper.ResetDirectory(TempPresFolder);
             // Parents are created before children, matching the path nesting.
             FileHelper.EnsureDirectory(TempPresFolder);
             FileHelper.EnsureDirectory(TempDataFolder);
