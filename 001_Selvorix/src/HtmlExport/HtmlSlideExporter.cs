@@ -36,43 +36,43 @@ namespace HtmlExport {
             
             // Root element for all slides. It is filled inside the loop and only serialized once
             // every slide has been built.
-            XElement slideList = new XElement((XName)Strings.StringTable.Get(14938), new Object[] {
-                        ((Object)("")),
-                        new XAttribute((XName)Strings.StringTable.Get(14948), ((Object)(Strings.StringTable.Get(14962))))});
+            XElement slideList = new XElement(Strings.StringTable.Get(14938), new Object[] {
+                        "",
+                        new XAttribute(Strings.StringTable.Get(14948), Strings.StringTable.Get(14962))});
             
-            for (int slideIndex = 0; (slideIndex < presentation.Slides.Count); slideIndex = (slideIndex + 1)) {
+            for (int slideIndex = 0; slideIndex < presentation.Slides.Count; slideIndex++) {
                 
                 Selvorix.PPT2HTML5.PowerPoint.PSlide slide = presentation.Slides[slideIndex];
 
                 // The background image fills the whole slide from 0,0. Only the file name of its
                 // path is used, so the file is expected to be in the data folder that is copied
                 // next to the output.
-                XElement background = new XElement((XName)Strings.StringTable.Get(14998), new Object[] {
-                            ((Object)("")),
-                            new XAttribute((XName)Strings.StringTable.Get(15008), ((Object)(Strings.StringTable.Get(15022) + (0) + Strings.StringTable.Get(15036) + (0) + Strings.StringTable.Get(15054) 
+                XElement background = new XElement(Strings.StringTable.Get(14998), new Object[] {
+                            "",
+                            new XAttribute(Strings.StringTable.Get(15008), Strings.StringTable.Get(15022) + 0 + Strings.StringTable.Get(15036) + 0 + Strings.StringTable.Get(15054) 
                                             + presentation.Height + Strings.StringTable.Get(15078) 
-                                            + presentation.Width + Strings.StringTable.Get(15100)))),
-                            new XElement((XName)Strings.StringTable.Get(15110), new Object[] {
-                                        new XAttribute((XName)Strings.StringTable.Get(15120), ((Object)(Strings.StringTable.Get(15130) 
-                                                        + Path.GetFileName(slide.Background.FilePath)))),
-                                        new XAttribute((XName)Strings.StringTable.Get(15158), ((Object)(Strings.StringTable.Get(15172) + (0) + Strings.StringTable.Get(15214) 
-                                                        + (0) + Strings.StringTable.Get(15232) 
+                                            + presentation.Width + Strings.StringTable.Get(15100)),
+                            new XElement(Strings.StringTable.Get(15110), new Object[] {
+                                        new XAttribute(Strings.StringTable.Get(15120), Strings.StringTable.Get(15130) 
+                                                        + Path.GetFileName(slide.Background.FilePath)),
+                                        new XAttribute(Strings.StringTable.Get(15158), Strings.StringTable.Get(15172) + 0 + Strings.StringTable.Get(15214) 
+                                                        + 0 + Strings.StringTable.Get(15232) 
                                                         + presentation.Height + Strings.StringTable.Get(15256) 
-                                                        + presentation.Width + Strings.StringTable.Get(15278)))),
-                                        new XAttribute((XName)Strings.StringTable.Get(15288), ((Object)(""))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(15298), ((Object)((slideIndex == 0 ? "" : string.Empty))))})});
+                                                        + presentation.Width + Strings.StringTable.Get(15278)),
+                                        new XAttribute(Strings.StringTable.Get(15288), ""), 
+                                        new XAttribute(Strings.StringTable.Get(15298), slideIndex == 0 ? "" : string.Empty)})});
 
                 // Slide numbers start at 1 and go up once per slide, so the number matches
                 // slideIndex + 1.
-                XElement slideElement = new XElement((XName)Strings.StringTable.Get(15314), new Object[] {
-                            ((Object)("")), 
-                            new XAttribute((XName)Strings.StringTable.Get(15324), 
-                                ((Object)((Strings.StringTable.Get(15332) + (slideNumber++).ToString())))), 
-                            new XAttribute((XName)Strings.StringTable.Get(15340), ((Object)(Strings.StringTable.Get(15354) + (0) + Strings.StringTable.Get(15394) 
-                                        + (0) + Strings.StringTable.Get(15412) 
+                XElement slideElement = new XElement(Strings.StringTable.Get(15314), new Object[] {
+                            "", 
+                            new XAttribute(Strings.StringTable.Get(15324), 
+                                Strings.StringTable.Get(15332) + (slideNumber++).ToString()), 
+                            new XAttribute(Strings.StringTable.Get(15340), Strings.StringTable.Get(15354) + 0 + Strings.StringTable.Get(15394) 
+                                        + 0 + Strings.StringTable.Get(15412) 
                                         + presentation.Height + Strings.StringTable.Get(15436) 
-                                        + presentation.Width + Strings.StringTable.Get(15458)))), 
-                            new XAttribute((XName)Strings.StringTable.Get(15500), ((Object)((presentation.Slides[slideIndex].Transition.Effect == 0 ? Strings.StringTable.Get(15512) : "")))), 
+                                        + presentation.Width + Strings.StringTable.Get(15458)), 
+                            new XAttribute(Strings.StringTable.Get(15500), presentation.Slides[slideIndex].Transition.Effect == 0 ? Strings.StringTable.Get(15512) : ""), 
                             background});
 
                 // Shapes are sorted in place, so the order of presentation.Slides[...].Shapes
@@ -81,7 +81,7 @@ namespace HtmlExport {
                 // ids below refers to this sorted order.
                 slide.Shapes.Sort(CompareByAnimationOrder);
                 
-                for (int shapeIndex = 0; (shapeIndex < slide.Shapes.Count); shapeIndex = (shapeIndex + 1)) {
+                for (int shapeIndex = 0; shapeIndex < slide.Shapes.Count; shapeIndex++) {
                     
                     Selvorix.PPT2HTML5.PowerPoint.PShape shape = slide.Shapes[shapeIndex];
 
@@ -96,88 +96,88 @@ namespace HtmlExport {
                     // shape gets 1001, its paragraphs get 1002 and 1003, and the next shape gets
                     // 1004.
                     string shapeId = (elementNumber++).ToString();
-                    XElement shapeElement = new XElement((XName)Strings.StringTable.Get(15578), new Object[] {
-                                ((Object)("")), 
-                                new XAttribute((XName)Strings.StringTable.Get(15588), ((Object)(shapeId))), 
-                                new XAttribute((XName)Strings.StringTable.Get(15596), ((Object)((shape.Anim ?? string.Empty)))), 
-                                new XAttribute((XName)Strings.StringTable.Get(15608), ((Object)((shape.Animation != null ? shape.Animation.EffectName.ToString() : string.Empty)))), 
-                                new XAttribute((XName)Strings.StringTable.Get(15622), ((Object)((shape.Animation != null && shape.Animation.EffectType.HasValue ? shape.Animation.EffectType.ToString() : string.Empty)))), 
-                                new XAttribute((XName)Strings.StringTable.Get(15654), ((Object)((shape.Animation != null && shape.Animation.EffectName.HasValue ? shape.Animation.EffectName.ToString() : string.Empty)))), 
-                                new XAttribute((XName)Strings.StringTable.Get(15690), ((Object)((shape.Animation != null && shape.Animation.EffectColor != null ? shape.Animation.EffectColor.ToString() : string.Empty)))), 
-                                new XAttribute((XName)Strings.StringTable.Get(15724), ((Object)((shape.Animation != null && shape.Animation.EffectAmount.HasValue ? shape.Animation.EffectAmount.ToString() : string.Empty)))), 
-                                new XAttribute((XName)Strings.StringTable.Get(15760), ((Object)((shape.Animation != null && shape.Animation.EffectDirection.HasValue ? shape.Animation.EffectDirection.ToString() : string.Empty)))), 
-                                new XAttribute((XName)Strings.StringTable.Get(15802), ((Object)((shape.AnimClass ?? string.Empty))))});
+                    XElement shapeElement = new XElement(Strings.StringTable.Get(15578), new Object[] {
+                                "", 
+                                new XAttribute(Strings.StringTable.Get(15588), shapeId), 
+                                new XAttribute(Strings.StringTable.Get(15596), shape.Anim ?? string.Empty), 
+                                new XAttribute(Strings.StringTable.Get(15608), shape.Animation != null ? shape.Animation.EffectName.ToString() : string.Empty), 
+                                new XAttribute(Strings.StringTable.Get(15622), shape.Animation != null && shape.Animation.EffectType.HasValue ? shape.Animation.EffectType.ToString() : string.Empty), 
+                                new XAttribute(Strings.StringTable.Get(15654), shape.Animation != null && shape.Animation.EffectName.HasValue ? shape.Animation.EffectName.ToString() : string.Empty), 
+                                new XAttribute(Strings.StringTable.Get(15690), shape.Animation != null && shape.Animation.EffectColor != null ? shape.Animation.EffectColor.ToString() : string.Empty), 
+                                new XAttribute(Strings.StringTable.Get(15724), shape.Animation != null && shape.Animation.EffectAmount.HasValue ? shape.Animation.EffectAmount.ToString() : string.Empty), 
+                                new XAttribute(Strings.StringTable.Get(15760), shape.Animation != null && shape.Animation.EffectDirection.HasValue ? shape.Animation.EffectDirection.ToString() : string.Empty), 
+                                new XAttribute(Strings.StringTable.Get(15802), shape.AnimClass ?? string.Empty)});
                     // Handle pictures
                     
                     if ((shape.ImagePath != null) && (shape.VideoPathList.Count == 0)) {
                         
-                        XElement imageElement = new XElement((XName)Strings.StringTable.Get(15816), new Object[] {
-                                    new XAttribute((XName)Strings.StringTable.Get(15826), ((Object)((imageNumber++).ToString()))), 
-                                    new XAttribute((XName)Strings.StringTable.Get(15834), ((Object)((Strings.StringTable.Get(15844) 
-                                            + shape.ImagePath)))), 
-                                    new XAttribute((XName)Strings.StringTable.Get(15872), ((Object)(Strings.StringTable.Get(15886) + (0) + Strings.StringTable.Get(15928) 
-                                                    + (0) + Strings.StringTable.Get(15946) 
+                        XElement imageElement = new XElement(Strings.StringTable.Get(15816), new Object[] {
+                                    new XAttribute(Strings.StringTable.Get(15826), (imageNumber++).ToString()), 
+                                    new XAttribute(Strings.StringTable.Get(15834), Strings.StringTable.Get(15844) 
+                                            + shape.ImagePath), 
+                                    new XAttribute(Strings.StringTable.Get(15872), Strings.StringTable.Get(15886) + 0 + Strings.StringTable.Get(15928) 
+                                                    + 0 + Strings.StringTable.Get(15946) 
                                                     + shape.Height + Strings.StringTable.Get(15970) 
-                                                    + shape.Width + Strings.StringTable.Get(15992)))), 
-                                    new XAttribute((XName)Strings.StringTable.Get(16002), ((Object)((slideIndex == 0 ? "" : string.Empty)))), 
-                                    new XAttribute((XName)Strings.StringTable.Get(16018), ((Object)((string.Empty))))});
-                        shapeElement.Add(((Object)(imageElement)));
+                                                    + shape.Width + Strings.StringTable.Get(15992)), 
+                                    new XAttribute(Strings.StringTable.Get(16002), slideIndex == 0 ? "" : string.Empty), 
+                                    new XAttribute(Strings.StringTable.Get(16018), string.Empty)});
+                        shapeElement.Add(imageElement);
                     }
                     // Load videos
                     if (shape.VideoPathList.Count > 0) {
                         
-                        XElement videoElement = new XElement((XName)Strings.StringTable.Get(16028), new Object[] {
-                                    new XAttribute((XName)Strings.StringTable.Get(16042), ((Object)(String.Format(Strings.StringTable.Get(16050), slideIndex, shapeIndex)))), 
-                                    new XAttribute((XName)Strings.StringTable.Get(16070), ((Object)(Strings.StringTable.Get(16090)))), 
-                                    new XAttribute((XName)Strings.StringTable.Get(16110), ((Object)((Strings.StringTable.Get(16126) 
-                                                    + shape.ImagePath)))), 
-                                    new XAttribute((XName)Strings.StringTable.Get(16154), ((Object)(((Int32)(shape.Width))))), 
-                                    new XAttribute((XName)Strings.StringTable.Get(16168), ((Object)(((Int32)(shape.Height))))), 
-                                    new XAttribute((XName)Strings.StringTable.Get(16184), ((Object)(Strings.StringTable.Get(16198) + (0) + Strings.StringTable.Get(16278) 
-                                                    + (0) + Strings.StringTable.Get(16296) 
+                        XElement videoElement = new XElement(Strings.StringTable.Get(16028), new Object[] {
+                                    new XAttribute(Strings.StringTable.Get(16042), String.Format(Strings.StringTable.Get(16050), slideIndex, shapeIndex)), 
+                                    new XAttribute(Strings.StringTable.Get(16070), Strings.StringTable.Get(16090)), 
+                                    new XAttribute(Strings.StringTable.Get(16110), Strings.StringTable.Get(16126) 
+                                                    + shape.ImagePath), 
+                                    new XAttribute(Strings.StringTable.Get(16154), (Int32)shape.Width), 
+                                    new XAttribute(Strings.StringTable.Get(16168), (Int32)shape.Height), 
+                                    new XAttribute(Strings.StringTable.Get(16184), Strings.StringTable.Get(16198) + 0 + Strings.StringTable.Get(16278) 
+                                                    + 0 + Strings.StringTable.Get(16296) 
                                                     + shape.Height + Strings.StringTable.Get(16320) 
-                                                    + shape.Width + Strings.StringTable.Get(16342))))});
+                                                    + shape.Width + Strings.StringTable.Get(16342))});
                         // Check file type
 
                         string firstVideoPath = shape.VideoPathList.FirstOrDefault(path => (path.ToLower().Contains(Strings.StringTable.Get(21780))));
                         
                         if (firstVideoPath != null) {
                             
-                            XElement firstVideoSource = new XElement((XName)Strings.StringTable.Get(16352), new Object[] {
-                                        new XAttribute((XName)Strings.StringTable.Get(16368), ((Object)((Strings.StringTable.Get(16378) 
-                                                        + firstVideoPath)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16404), ((Object)(Strings.StringTable.Get(16416))))});
-                            videoElement.Add(((Object)(firstVideoSource)));
+                            XElement firstVideoSource = new XElement(Strings.StringTable.Get(16352), new Object[] {
+                                        new XAttribute(Strings.StringTable.Get(16368), Strings.StringTable.Get(16378) 
+                                                        + firstVideoPath), 
+                                        new XAttribute(Strings.StringTable.Get(16404), Strings.StringTable.Get(16416))});
+                            videoElement.Add(firstVideoSource);
                         }
 
                         string secondVideoPath = shape.VideoPathList.FirstOrDefault(path => (path.ToLower().Contains(Strings.StringTable.Get(21792))));
                         
                         if (secondVideoPath != null) {
                             
-                            XElement secondVideoSource = new XElement((XName)Strings.StringTable.Get(16438), new Object[] {
-                                        new XAttribute((XName)Strings.StringTable.Get(16454), ((Object)((Strings.StringTable.Get(16464) 
-                                                        + secondVideoPath)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16490), ((Object)(Strings.StringTable.Get(16502))))});
-                            videoElement.Add(((Object)(secondVideoSource)));
+                            XElement secondVideoSource = new XElement(Strings.StringTable.Get(16438), new Object[] {
+                                        new XAttribute(Strings.StringTable.Get(16454), Strings.StringTable.Get(16464) 
+                                                        + secondVideoPath), 
+                                        new XAttribute(Strings.StringTable.Get(16490), Strings.StringTable.Get(16502))});
+                            videoElement.Add(secondVideoSource);
                         }
 
                         string thirdVideoPath = shape.VideoPathList.FirstOrDefault(path => (path.ToLower().Contains(Strings.StringTable.Get(21804))));
                         
                         if (thirdVideoPath != null) {
                             
-                            XElement thirdVideoSource = new XElement((XName)Strings.StringTable.Get(16524), new Object[] {
-                                        new XAttribute((XName)Strings.StringTable.Get(16540), ((Object)((Strings.StringTable.Get(16550) 
-                                                        + thirdVideoPath)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16576), ((Object)(Strings.StringTable.Get(16588))))});
-                            videoElement.Add(((Object)(thirdVideoSource)));
+                            XElement thirdVideoSource = new XElement(Strings.StringTable.Get(16524), new Object[] {
+                                        new XAttribute(Strings.StringTable.Get(16540), Strings.StringTable.Get(16550) 
+                                                        + thirdVideoPath), 
+                                        new XAttribute(Strings.StringTable.Get(16576), Strings.StringTable.Get(16588))});
+                            videoElement.Add(thirdVideoSource);
                         }
-                        shapeElement.Add(((Object)(videoElement)));
+                        shapeElement.Add(videoElement);
                     }
                     // Load audio
                     if (shape.AudioList.Count > 0) {
                         
-                        XElement soundElement = new XElement((XName)Strings.StringTable.Get(16612), ((Object)(new XAttribute((XName)Strings.StringTable.Get(16626), 
-                                        ((Object)(String.Format(Strings.StringTable.Get(16634), slideIndex, shapeIndex)))))));
+                        XElement soundElement = new XElement(Strings.StringTable.Get(16612), new XAttribute(Strings.StringTable.Get(16626), 
+                                        String.Format(Strings.StringTable.Get(16634), slideIndex, shapeIndex)));
 
                         // An audio is picked by its lower-cased Name. At most two sources are
                         // written, and each one needs a matching entry.
@@ -185,50 +185,50 @@ namespace HtmlExport {
                         
                         if (firstAudio != null) {
                             
-                            XElement firstAudioSource = new XElement((XName)Strings.StringTable.Get(16654), new Object[] {
-                                        new XAttribute((XName)Strings.StringTable.Get(16670), ((Object)((Strings.StringTable.Get(16680) 
-                                                        + firstAudio.Name)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16706), ((Object)(Strings.StringTable.Get(16718))))});
-                            soundElement.Add(((Object)(firstAudioSource)));
+                            XElement firstAudioSource = new XElement(Strings.StringTable.Get(16654), new Object[] {
+                                        new XAttribute(Strings.StringTable.Get(16670), Strings.StringTable.Get(16680) 
+                                                        + firstAudio.Name), 
+                                        new XAttribute(Strings.StringTable.Get(16706), Strings.StringTable.Get(16718))});
+                            soundElement.Add(firstAudioSource);
                         }
 
                         Selvorix.PPT2HTML5.PowerPoint.PAudio secondAudio = shape.AudioList.FirstOrDefault(audio => (audio.Name.ToLower().Contains(Strings.StringTable.Get(21830))));
                         
                         if (secondAudio != null) {
                             
-                            XElement secondAudioSource = new XElement((XName)Strings.StringTable.Get(16740), new Object[] {
-                                        new XAttribute((XName)Strings.StringTable.Get(16756), ((Object)((Strings.StringTable.Get(16766) 
-                                                        + secondAudio.Name)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16792), ((Object)(Strings.StringTable.Get(16804))))});
-                            soundElement.Add(((Object)(secondAudioSource)));
+                            XElement secondAudioSource = new XElement(Strings.StringTable.Get(16740), new Object[] {
+                                        new XAttribute(Strings.StringTable.Get(16756), Strings.StringTable.Get(16766) 
+                                                        + secondAudio.Name), 
+                                        new XAttribute(Strings.StringTable.Get(16792), Strings.StringTable.Get(16804))});
+                            soundElement.Add(secondAudioSource);
                         }
                         // Write SOUND and sound list to shape list
 
-                        XAttribute soundAttribute = new XAttribute((XName)Strings.StringTable.Get(16828), ((Object)((Strings.StringTable.Get(16846) 
-                                        + shapeId + Strings.StringTable.Get(16874)))));
-                        shapeElement.Add(((Object)(soundAttribute)));
-                        shapeElement.Add(((Object)(soundElement)));
+                        XAttribute soundAttribute = new XAttribute(Strings.StringTable.Get(16828), Strings.StringTable.Get(16846) 
+                                        + shapeId + Strings.StringTable.Get(16874));
+                        shapeElement.Add(soundAttribute);
+                        shapeElement.Add(soundElement);
                     }
                     // Handle paragraphs
                     if (shape.Paragraphs.Count > 0) {
                         
                         foreach (Selvorix.PPT2HTML5.PowerPoint.PParagraph paragraph in shape.Paragraphs) {
                             
-                            XElement paragraphElement = new XElement((XName)Strings.StringTable.Get(16890), new Object[] {
-                                        ((Object)("")), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16900), ((Object)((elementNumber++).ToString()))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16908), ((Object)((paragraph.Anim ?? string.Empty)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16920), ((Object)((shape.Animation != null && shape.Animation.EffectName.HasValue ? shape.Animation.EffectName.ToString() : string.Empty)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16934), ((Object)((shape.Animation != null && shape.Animation.EffectType.HasValue ? shape.Animation.EffectType.ToString() : string.Empty)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(16966), ((Object)((shape.Animation != null && shape.Animation.EffectName.HasValue ? shape.Animation.EffectName.ToString() : string.Empty)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(17002), ((Object)((shape.Animation != null && shape.Animation.EffectColor != null ? shape.Animation.EffectColor.ToString() : string.Empty)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(17036), ((Object)((shape.Animation != null && shape.Animation.EffectAmount.HasValue ? shape.Animation.EffectAmount.ToString() : string.Empty)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(17072), ((Object)((shape.Animation != null && shape.Animation.EffectDirection.HasValue ? shape.Animation.EffectDirection.ToString() : string.Empty)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(17114), ((Object)((paragraph.AnimClass ?? string.Empty))))});
-                            shapeElement.Add(((Object)(paragraphElement)));
+                            XElement paragraphElement = new XElement(Strings.StringTable.Get(16890), new Object[] {
+                                        "", 
+                                        new XAttribute(Strings.StringTable.Get(16900), (elementNumber++).ToString()), 
+                                        new XAttribute(Strings.StringTable.Get(16908), paragraph.Anim ?? string.Empty), 
+                                        new XAttribute(Strings.StringTable.Get(16920), shape.Animation != null && shape.Animation.EffectName.HasValue ? shape.Animation.EffectName.ToString() : string.Empty), 
+                                        new XAttribute(Strings.StringTable.Get(16934), shape.Animation != null && shape.Animation.EffectType.HasValue ? shape.Animation.EffectType.ToString() : string.Empty), 
+                                        new XAttribute(Strings.StringTable.Get(16966), shape.Animation != null && shape.Animation.EffectName.HasValue ? shape.Animation.EffectName.ToString() : string.Empty), 
+                                        new XAttribute(Strings.StringTable.Get(17002), shape.Animation != null && shape.Animation.EffectColor != null ? shape.Animation.EffectColor.ToString() : string.Empty), 
+                                        new XAttribute(Strings.StringTable.Get(17036), shape.Animation != null && shape.Animation.EffectAmount.HasValue ? shape.Animation.EffectAmount.ToString() : string.Empty), 
+                                        new XAttribute(Strings.StringTable.Get(17072), shape.Animation != null && shape.Animation.EffectDirection.HasValue ? shape.Animation.EffectDirection.ToString() : string.Empty), 
+                                        new XAttribute(Strings.StringTable.Get(17114), paragraph.AnimClass ?? string.Empty)});
+                            shapeElement.Add(paragraphElement);
                             if (paragraph.TextList.Count > 0) {
                                 
-                                for (int textIndex = 0; (textIndex < paragraph.TextList.Count); textIndex = (textIndex + 1)) {
+                                for (int textIndex = 0; textIndex < paragraph.TextList.Count; textIndex++) {
                                     
                                     Selvorix.PPT2HTML5.PowerPoint.PText text = paragraph.TextList[textIndex];
 
@@ -253,64 +253,58 @@ namespace HtmlExport {
                                             // this default address. Only a Hyperlink action
                                             // replaces it with TextLinkAddress.
                                             string linkAddress = Strings.StringTable.Get(17360);
-                                            XElement link = new XElement((XName)Strings.StringTable.Get(17400));
+                                            XElement link = new XElement(Strings.StringTable.Get(17400));
                                             textStyle = textStyle + Strings.StringTable.Get(17406);
                                             if (text.ActionType == PActionType.Hyperlink) {
                                                 
                                                 linkAddress = text.TextLinkAddress;
-                                                link.Add(((Object)(new XAttribute((XName)Strings.StringTable.Get(17464), ((Object)(Strings.StringTable.Get(17480))))))
-                                                        );
+                                                link.Add(new XAttribute(Strings.StringTable.Get(17464), Strings.StringTable.Get(17480)));
                                             }
                                             else if (text.ActionType == PActionType.NextSlide) {
                                                 
-                                                link.Add(((Object)(new XAttribute((XName)Strings.StringTable.Get(17496), ((Object)(Strings.StringTable.Get(17514))))))
-                                                        );
+                                                link.Add(new XAttribute(Strings.StringTable.Get(17496), Strings.StringTable.Get(17514)));
                                             }
                                             else if (text.ActionType == PActionType.PreviousSlide) {
                                                 
-                                                link.Add(((Object)(new XAttribute((XName)Strings.StringTable.Get(17814), ((Object)(Strings.StringTable.Get(17832))))))
-                                                        );
+                                                link.Add(new XAttribute(Strings.StringTable.Get(17814), Strings.StringTable.Get(17832)));
                                             }
                                             else if (text.ActionType == PActionType.FirstSlide) {
                                                 
-                                                link.Add(((Object)(new XAttribute((XName)Strings.StringTable.Get(18132), ((Object)(Strings.StringTable.Get(18150))))))
-                                                        );
+                                                link.Add(new XAttribute(Strings.StringTable.Get(18132), Strings.StringTable.Get(18150)));
                                             }
                                             else if (text.ActionType == PActionType.LastSlide) {
                                                 
-                                                link.Add(((Object)(new XAttribute((XName)Strings.StringTable.Get(18440), ((Object)(Strings.StringTable.Get(18458))))))
-                                                        );
+                                                link.Add(new XAttribute(Strings.StringTable.Get(18440), Strings.StringTable.Get(18458)));
                                             }
                                             else if (text.ActionType == PActionType.SlideNumber) {
                                                 
                                                 // TextLinkAddress is 1-based while the target
                                                 // written here is 0-based, so slide 3 becomes 2.
-                                                link.Add(((Object)(new XAttribute((XName)Strings.StringTable.Get(18746), ((Object)((Strings.StringTable.Get(18764) 
-                                                                    + (text.LinkToSlideByIndex - 1).ToString()) + Strings.StringTable.Get(19052))))))
-                                                        );
+                                                link.Add(new XAttribute(Strings.StringTable.Get(18746), (Strings.StringTable.Get(18764) 
+                                                                    + (text.LinkToSlideByIndex - 1).ToString()) + Strings.StringTable.Get(19052)));
                                             }
-                                            link.Add(((Object)(new XAttribute((XName)Strings.StringTable.Get(19060), ((Object)(linkAddress))))));
-                                            link.Add(((Object)(new XAttribute((XName)Strings.StringTable.Get(19072), ((Object)(Strings.StringTable.Get(19086) 
+                                            link.Add(new XAttribute(Strings.StringTable.Get(19060), linkAddress));
+                                            link.Add(new XAttribute(Strings.StringTable.Get(19072), Strings.StringTable.Get(19086) 
                                                                 + (text.TextLeft - shape.LeftPos) + Strings.StringTable.Get(19160) 
                                                                 + (text.TextTop - shape.TopPos) + Strings.StringTable.Get(19178) 
                                                                 + text.TextSize + Strings.StringTable.Get(19208) 
                                                                 + text.TextColor + Strings.StringTable.Get(19230) 
-                                                                + text.TextFont + textStyle))))));
-                                            link.Add(((Object)(text.Text)));
-                                            paragraphElement.Add(((Object)(link)));
+                                                                + text.TextFont + textStyle));
+                                            link.Add(text.Text);
+                                            paragraphElement.Add(link);
                                         }
                                         else {
                                             
-                                            XElement span = new XElement((XName)Strings.StringTable.Get(19260), new Object[] {
-                                                        ((((text.BulletPosition > 0) && (text.Text 
-                                                        != Strings.StringTable.Get(19270))) ? text.BulletContent : text.Text)), 
-                                                        new XAttribute((XName)Strings.StringTable.Get(19276), ((Object)(Strings.StringTable.Get(19290) 
+                                            XElement span = new XElement(Strings.StringTable.Get(19260), new Object[] {
+                                                        text.BulletPosition > 0 && text.Text != Strings.StringTable.Get(19270) 
+                                                        ? text.BulletContent : text.Text, 
+                                                        new XAttribute(Strings.StringTable.Get(19276), Strings.StringTable.Get(19290) 
                                                                     + (text.TextLeft - shape.LeftPos) + Strings.StringTable.Get(19304) 
                                                                     + (text.TextTop - shape.TopPos) + Strings.StringTable.Get(19322) 
                                                                     + text.TextSize + Strings.StringTable.Get(19352) 
                                                                     + text.TextColor + Strings.StringTable.Get(19374) 
-                                                                    + text.TextFont + textStyle)))});
-                                            paragraphElement.Add(((Object)(span)));
+                                                                    + text.TextFont + textStyle)});
+                                            paragraphElement.Add(span);
                                         }
                                     }
                                     catch (Exception) {
@@ -320,8 +314,7 @@ namespace HtmlExport {
                         }
                     }
                     // Handle rotation
-                    if ((0f 
-                                != shape.Angle)) {
+                    if (shape.Angle != 0f) {
                         
                         style = style + Strings.StringTable.Get(19404) + shape.LeftPos + Strings.StringTable.Get(19418) 
                                         + shape.TopPos + Strings.StringTable.Get(19436) 
@@ -340,8 +333,8 @@ namespace HtmlExport {
                                         + shape.Width + Strings.StringTable.Get(19900);
                     }
                     // Handle audios/videos
-                    if (((presentation.Slides[slideIndex].Shapes[shapeIndex].AudioList.Count > 0) 
-                                || (presentation.Slides[slideIndex].Shapes[shapeIndex].VideoPathList.Count > 0))) {
+                    if (presentation.Slides[slideIndex].Shapes[shapeIndex].AudioList.Count > 0 
+                                || presentation.Slides[slideIndex].Shapes[shapeIndex].VideoPathList.Count > 0) {
                         
                         style = style + Strings.StringTable.Get(19910) 
                                 + shape.LeftPos + Strings.StringTable.Get(19924) 
@@ -349,17 +342,17 @@ namespace HtmlExport {
                                 + shape.Height + Strings.StringTable.Get(19966) 
                                 + shape.Width + Strings.StringTable.Get(19988);
                     }
-                    shapeElement.Add(((Object)(new XAttribute((XName)Strings.StringTable.Get(20028), ((Object)(style))))));
-                    slideElement.Add(((Object)(shapeElement)));
+                    shapeElement.Add(new XAttribute(Strings.StringTable.Get(20028), style));
+                    slideElement.Add(shapeElement);
                 }
                 // === Logo (if any) ===
                 XElement logo = CreateLogoElement();
         
                 if (logo != null) {
-                    slideElement.Add(((Object)(logo)));
+                    slideElement.Add(logo);
                 }
                 
-                slideList.Add(((Object)(slideElement)));
+                slideList.Add(slideElement);
             }
 
             try {
@@ -378,7 +371,7 @@ namespace HtmlExport {
                 StringBuilder builder = new StringBuilder();
                 
                 using (XmlWriter writer = XmlWriter.Create(builder, writerSettings)) {
-                    new XmlSerializer(slideList.GetType()).Serialize(writer, ((Object)(slideList)), namespaces);
+                    new XmlSerializer(slideList.GetType()).Serialize(writer, slideList, namespaces);
                 }
                 
                 string slidesXml = builder.ToString();
@@ -452,7 +445,7 @@ namespace HtmlExport {
             
             string fontFaces = string.Empty;
             
-            if ((presentation.UsedFonts.Count > 0)) {
+            if (presentation.UsedFonts.Count > 0) {
                 
                 foreach (KeyValuePair<string, string> font in presentation.UsedFonts) {
                     
@@ -528,17 +521,17 @@ namespace HtmlExport {
                     logoUrl = string.IsNullOrWhiteSpace(converter.Settings.CustomLogoURL) ? "" : converter.Settings.CustomLogoURL;
                 }
 
-                XElement logoElement = new XElement((XName)Strings.StringTable.Get(21272), new Object[] {
-                            ((Object)("")), new XAttribute((XName)Strings.StringTable.Get(21282), ((Object)(String.Format(Strings.StringTable.Get(21296), left, top, logoImage.Width, logoImage.Height)))), 
-                            new XElement((XName)Strings.StringTable.Get(21390), new Object[] {
-                                        ((Object)("")), 
-                                        new XAttribute((XName)Strings.StringTable.Get(21396), ((Object)(logoUrl))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(21408), ((Object)(Strings.StringTable.Get(21424)))), 
-                                        new XAttribute((XName)Strings.StringTable.Get(21440), ((Object)(String.Format(Strings.StringTable.Get(21454), logoImage.Width, logoImage.Height)))), 
-                                        new XElement((XName)Strings.StringTable.Get(21628), new Object[] {
-                                                        new XAttribute((XName)Strings.StringTable.Get(21638), ((Object)(Strings.StringTable.Get(21652)))), 
-                                                        new XAttribute((XName)Strings.StringTable.Get(21722), ((Object)((Strings.StringTable.Get(21732) 
-                                                                        + Imaging.ImageCodec.ToBase64String(logoImage)))))})})});
+                XElement logoElement = new XElement(Strings.StringTable.Get(21272), new Object[] {
+                            "", new XAttribute(Strings.StringTable.Get(21282), String.Format(Strings.StringTable.Get(21296), left, top, logoImage.Width, logoImage.Height)), 
+                            new XElement(Strings.StringTable.Get(21390), new Object[] {
+                                        "", 
+                                        new XAttribute(Strings.StringTable.Get(21396), logoUrl), 
+                                        new XAttribute(Strings.StringTable.Get(21408), Strings.StringTable.Get(21424)), 
+                                        new XAttribute(Strings.StringTable.Get(21440), String.Format(Strings.StringTable.Get(21454), logoImage.Width, logoImage.Height)), 
+                                        new XElement(Strings.StringTable.Get(21628), new Object[] {
+                                                        new XAttribute(Strings.StringTable.Get(21638), Strings.StringTable.Get(21652)), 
+                                                        new XAttribute(Strings.StringTable.Get(21722), Strings.StringTable.Get(21732) 
+                                                                        + Imaging.ImageCodec.ToBase64String(logoImage))})})});
 
                 return logoElement;
             }
