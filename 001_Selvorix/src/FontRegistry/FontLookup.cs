@@ -41,7 +41,7 @@ namespace FontRegistry
 			if (key != null)
 				key.Close();
 			// The Office key is searched only when App Paths gave nothing.
-			if((((relativePath) == (string.Empty))))
+			if (relativePath == string.Empty)
 			{
 				try
 				{
@@ -59,7 +59,7 @@ namespace FontRegistry
 				{
 				}
 			}
-			if((((relativePath) == (string.Empty))))
+			if (relativePath == string.Empty)
 			{
 				return String.Empty;
 			}
@@ -76,7 +76,7 @@ namespace FontRegistry
 		{
 			try
 			{
-				if((((key) == (null))))
+				if (key == null)
 				{
 					throw new Exception("Not able to open registry");
 				}

@@ -8,7 +8,8 @@ namespace SlideMedia
 	/// running PowerPoint.
 	/// </summary>
 	internal static class SlideShapeReader
-{	public static Single? GetRunSpacing(int slideIndex, int shapeId, int runIndex, int level, Selvorix.PPT2HTML5.PowerPoint.PlaceholderType placeholderType, string filePath)
+	{
+		public static Single? GetRunSpacing(int slideIndex, int shapeId, int runIndex, int level, Selvorix.PPT2HTML5.PowerPoint.PlaceholderType placeholderType, string filePath)
 		{
 			Single? spacing = default(Single?);
 			try
@@ -28,15 +29,15 @@ namespace SlideMedia
 					// runIndex counts runs across the whole shape in document order, not within
 					// one paragraph.
 					var runSpacing = shape.Descendants<DocumentFormat.OpenXml.Drawing.Run>().ToList()[runIndex].RunProperties.Spacing;
-					if((((runSpacing) != (null))))
+					if (runSpacing != null)
 					{
 						// Spacing is stored in hundredths of a point, so 300 becomes 3.0 and -150
 						// becomes -1.5.
-						spacing = ((int)runSpacing / 100f);
+						spacing = (int)runSpacing / 100f;
 					}
 					// With no spacing on the run itself, the slide master's text style for the
 					// placeholder group and list level gives the default.
-					if((((!spacing.HasValue))))
+					if (!spacing.HasValue)
 					{
 						try
 						{
@@ -44,66 +45,66 @@ namespace SlideMedia
 							DocumentFormat.OpenXml.Presentation.TextListStyleType listStyle = null;
 							// Non-placeholder shapes take no master default, so their spacing
 							// stays null.
-							if((((placeholderType != Selvorix.PPT2HTML5.PowerPoint.PlaceholderType.NotPlaceholder))))
+							if (placeholderType != Selvorix.PPT2HTML5.PowerPoint.PlaceholderType.NotPlaceholder)
 							{
-								if((((placeholderType) == (Selvorix.PPT2HTML5.PowerPoint.PlaceholderType.Title))))
+								if (placeholderType == Selvorix.PPT2HTML5.PowerPoint.PlaceholderType.Title)
 								{
 									listStyle = textStyles.TitleStyle;
 								}
-								else if((((placeholderType) == (Selvorix.PPT2HTML5.PowerPoint.PlaceholderType.Body))))
+								else if (placeholderType == Selvorix.PPT2HTML5.PowerPoint.PlaceholderType.Body)
 								{
 									listStyle = textStyles.BodyStyle;
 								}
-								else if((((placeholderType) == (Selvorix.PPT2HTML5.PowerPoint.PlaceholderType.Other))))
+								else if (placeholderType == Selvorix.PPT2HTML5.PowerPoint.PlaceholderType.Other)
 								{
 									listStyle = textStyles.OtherStyle;
 								}
-								if((((listStyle) != (null))))
+								if (listStyle != null)
 								{
 									DocumentFormat.OpenXml.Drawing.DefaultRunProperties runProperties = null;
 									// Levels outside 1 to 9 match no branch and leave the result
 									// null.
-									if((((level == 1))))
+									if (level == 1)
 									{
 										runProperties = listStyle.Level1ParagraphProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.DefaultRunProperties>();
 									}
-									else if((((level == 2))))
+									else if (level == 2)
 									{
 										runProperties = listStyle.Level2ParagraphProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.DefaultRunProperties>();
 									}
-									else if((((level == 3))))
+									else if (level == 3)
 									{
 										runProperties = listStyle.Level3ParagraphProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.DefaultRunProperties>();
 									}
-									else if((((level == 4))))
+									else if (level == 4)
 									{
 										runProperties = listStyle.Level4ParagraphProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.DefaultRunProperties>();
 									}
-									else if((((level == 5))))
+									else if (level == 5)
 									{
 										runProperties = listStyle.Level5ParagraphProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.DefaultRunProperties>();
 									}
-									else if((((level == 6))))
+									else if (level == 6)
 									{
 										runProperties = listStyle.Level6ParagraphProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.DefaultRunProperties>();
 									}
-									else if((((level == 7))))
+									else if (level == 7)
 									{
 										runProperties = listStyle.Level7ParagraphProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.DefaultRunProperties>();
 									}
-									else if((((level == 8))))
+									else if (level == 8)
 									{
 										runProperties = listStyle.Level8ParagraphProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.DefaultRunProperties>();
 									}
-									else if((((level == 9))))
+									else if (level == 9)
 									{
 										runProperties = listStyle.Level9ParagraphProperties.GetFirstChild<DocumentFormat.OpenXml.Drawing.DefaultRunProperties>();
 									}
 									// A level with no paragraph properties throws inside this
 									// inner try and leaves the result null.
-									if((((((runProperties) != (null))) && (((runProperties.Spacing) != (null))))))
+									if (runProperties != null && runProperties.Spacing != null)
 									{
-										spacing = ((int)runProperties.Spacing / 100f);
+										spacing = (int)runProperties.Spacing / 100f;
 									}
 								}
 							}
@@ -144,13 +145,13 @@ namespace SlideMedia
 					var relationshipId = ((DocumentFormat.OpenXml.Presentation.SlideId)slideIds[slideIndex]).RelationshipId;
 					var slidePart = (DocumentFormat.OpenXml.Packaging.SlidePart)presentationPart.GetPartById(relationshipId);
 					DocumentFormat.OpenXml.OpenXmlCompositeElement media = null;
-					if((((mediaType) == (typeof(DocumentFormat.OpenXml.Presentation.Video)))))
+					if (mediaType == typeof(DocumentFormat.OpenXml.Presentation.Video))
 					{
 						// The media element is matched through its first shape target, whose id is
 						// stored as a string.
 						media = slidePart.Slide.Descendants<DocumentFormat.OpenXml.Presentation.Video>().FirstOrDefault(x => x.Descendants<DocumentFormat.OpenXml.Presentation.ShapeTarget>().FirstOrDefault().ShapeId.Value == shapeId.ToString());
 					}
-					else if((((mediaType) == (typeof(DocumentFormat.OpenXml.Presentation.Audio)))))
+					else if (mediaType == typeof(DocumentFormat.OpenXml.Presentation.Audio))
 					{
 						media = slidePart.Slide.Descendants<DocumentFormat.OpenXml.Presentation.Audio>().FirstOrDefault(x => x.Descendants<DocumentFormat.OpenXml.Presentation.ShapeTarget>().FirstOrDefault().ShapeId.Value == shapeId.ToString());
 					}
@@ -158,39 +159,39 @@ namespace SlideMedia
 					// returning null.
 					var shapeTarget = media.Descendants<DocumentFormat.OpenXml.Presentation.ShapeTarget>().FirstOrDefault();
 					DocumentFormat.OpenXml.OpenXmlCompositeElement mediaFile = null;
-					if((((mediaType) == (typeof(DocumentFormat.OpenXml.Presentation.Video)))))
+					if (mediaType == typeof(DocumentFormat.OpenXml.Presentation.Video))
 					{
 						// The picture whose drawing id equals the target id holds the link to the
 						// media file.
 						mediaFile = slidePart.Slide.CommonSlideData.ShapeTree.Descendants<DocumentFormat.OpenXml.Presentation.Picture>().Where(p => (string)(DocumentFormat.OpenXml.OpenXmlSimpleType)p.NonVisualPictureProperties.Descendants<DocumentFormat.OpenXml.Presentation.NonVisualDrawingProperties>().FirstOrDefault().Id == (string)shapeTarget.ShapeId).FirstOrDefault().Descendants<DocumentFormat.OpenXml.Drawing.VideoFromFile>().FirstOrDefault();
 					}
-					else if((((mediaType) == (typeof(DocumentFormat.OpenXml.Presentation.Audio)))))
+					else if (mediaType == typeof(DocumentFormat.OpenXml.Presentation.Audio))
 					{
 						mediaFile = slidePart.Slide.CommonSlideData.ShapeTree.Descendants<DocumentFormat.OpenXml.Presentation.Picture>().Where(p => (string)(DocumentFormat.OpenXml.OpenXmlSimpleType)p.NonVisualPictureProperties.Descendants<DocumentFormat.OpenXml.Presentation.NonVisualDrawingProperties>().FirstOrDefault().Id == (string)shapeTarget.ShapeId).FirstOrDefault().Descendants<DocumentFormat.OpenXml.Drawing.AudioFromFile>().FirstOrDefault();
 					}
 					DocumentFormat.OpenXml.Packaging.ExternalRelationship externalRelationship = null;
-					if((((mediaType) == (typeof(DocumentFormat.OpenXml.Presentation.Video)))))
+					if (mediaType == typeof(DocumentFormat.OpenXml.Presentation.Video))
 					{
 						externalRelationship = slidePart.ExternalRelationships.Where(rel => rel.Id == (string)((DocumentFormat.OpenXml.Drawing.VideoFromFile)mediaFile).Link).FirstOrDefault();
 					}
-					else if((((mediaType) == (typeof(DocumentFormat.OpenXml.Presentation.Audio)))))
+					else if (mediaType == typeof(DocumentFormat.OpenXml.Presentation.Audio))
 					{
 						externalRelationship = slidePart.ExternalRelationships.Where(rel => rel.Id == (string)((DocumentFormat.OpenXml.Drawing.AudioFromFile)mediaFile).Link).FirstOrDefault();
 					}
 					// A path is returned only when the link id is not among the external
 					// relationships and resolves to a reference relationship.
-					if((((externalRelationship) == (null))))
+					if (externalRelationship == null)
 					{
 						DocumentFormat.OpenXml.Packaging.ReferenceRelationship referenceRelationship = null;
-						if((((mediaType) == (typeof(DocumentFormat.OpenXml.Presentation.Video)))))
+						if (mediaType == typeof(DocumentFormat.OpenXml.Presentation.Video))
 						{
 							referenceRelationship = slidePart.GetReferenceRelationship(((DocumentFormat.OpenXml.Drawing.VideoFromFile)mediaFile).Link);
 						}
-						else if((((mediaType) == (typeof(DocumentFormat.OpenXml.Presentation.Audio)))))
+						else if (mediaType == typeof(DocumentFormat.OpenXml.Presentation.Audio))
 						{
 							referenceRelationship = slidePart.GetReferenceRelationship(((DocumentFormat.OpenXml.Drawing.AudioFromFile)mediaFile).Link);
 						}
-						if((((referenceRelationship) != (null))))
+						if (referenceRelationship != null)
 						{
 							return referenceRelationship.Uri.ToString();
 						}
