@@ -64,8 +64,7 @@ namespace FontRegistry
 				return String.Empty;
 			}
 			// A value that is already a full path is still prefixed with Program Files.
-			var fullPath = Environment.GetEnvironmentVariable("ProgramFiles") + "\\" + relativePath;
-			return fullPath;
+			return Environment.GetEnvironmentVariable("ProgramFiles") + "\\" + relativePath;
 		}
 		
 		/// <summary>

@@ -178,14 +178,9 @@ namespace MediaConversion
 
                     process.StartInfo.RedirectStandardOutput = false;
 
-                    // filename is worked out here, yet the command line below takes outputFileName
-                    // unchanged.
-                    var filename = System.IO.Path.ChangeExtension(outputFileName, extension);
-
                     // Both paths go inside double quotes, so any quotes in them are removed first to
                     // keep each one a single argument.
-                    var arguments = string.Format("-y -i \"{0}\" -f {1} \"{2}\"", StripQuotes(path), designation, StripQuotes(outputFileName));
-                    process.StartInfo.Arguments = arguments;
+                    process.StartInfo.Arguments = string.Format("-y -i \"{0}\" -f {1} \"{2}\"", StripQuotes(path), designation, StripQuotes(outputFileName));
                     process.Start();
                     // Blocks until the tool exits; its exit code is never read, so a conversion that
                     // fails still returns normally.

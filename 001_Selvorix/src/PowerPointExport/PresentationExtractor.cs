@@ -100,7 +100,7 @@ namespace PowerPointExport
 
                 converter.SetOpenedResult(result);
 
-                return (result);
+                return result;
             }
             catch (Exception ex)
             {
@@ -215,9 +215,8 @@ namespace PowerPointExport
         {
             Object properties = sourcePresentation.BuiltInDocumentProperties;
             Type type = properties.GetType();
-            String propertyName = name;
 
-            Object property = type.InvokeMember("Item", BindingFlags.GetProperty, null, properties, new object[] { propertyName });
+            Object property = type.InvokeMember("Item", BindingFlags.GetProperty, null, properties, new object[] { name });
             Object value = property.GetType().InvokeMember("Value", BindingFlags.GetProperty, null, property, new object[] { });
 
             return value == null ? String.Empty : value.ToString();
@@ -598,8 +597,7 @@ namespace PowerPointExport
                                                 try { text.TextFont = run.Font.Name.ToString(); }
                                                 catch { text.TextFont = "Arial"; }
 
-                                                String textColor = ColorConverter.ToHexColor(run.Font.Color.RGB);
-                                                text.TextColor = textColor;
+                                                text.TextColor = ColorConverter.ToHexColor(run.Font.Color.RGB);
                                                 text.TextSize = run.Font.Size;
                                                 if (run.Font.Superscript == MsoTriState.msoTrue)
                                                     text.TextSize = text.TextSize - (text.TextSize * run.Font.BaselineOffset);
@@ -656,8 +654,7 @@ namespace PowerPointExport
                                                     try { bullet.TextFont = run.Font.Name.ToString(); }
                                                     catch { bullet.TextFont = "Arial"; }
 
-                                                    String bulletColor = ColorConverter.ToHexColor(run.Font.Color.RGB);
-                                                    bullet.TextColor = bulletColor;
+                                                    bullet.TextColor = ColorConverter.ToHexColor(run.Font.Color.RGB);
                                                     bullet.TextSize = run.Font.Size;
                                                     bullet.IsBold = run.Font.Bold == MsoTriState.msoTrue;
                                                     bullet.IsItalic = run.Font.Italic == MsoTriState.msoTrue;
@@ -1049,7 +1046,7 @@ namespace PowerPointExport
                     animation.Delay = sequence.Timing.TriggerDelayTime;
                     animation.Timming = sequence.Timing.Duration;
 
-                    animation.EffectType = (PAnimationEffectType)(sequence.Exit == MsoTriState.msoTrue ? PAnimationEffectType.Signout : PAnimationEffectType.Signin);
+                    animation.EffectType = sequence.Exit == MsoTriState.msoTrue ? PAnimationEffectType.Signout : PAnimationEffectType.Signin;
 
                     if (triggerType == PAnimTriggerType.OnClick)
                     {
