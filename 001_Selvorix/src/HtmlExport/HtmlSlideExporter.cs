@@ -72,7 +72,7 @@ namespace HtmlExport {
                                         + 0 + Strings.StringTable.Get(15412) 
                                         + presentation.Height + Strings.StringTable.Get(15436) 
                                         + presentation.Width + Strings.StringTable.Get(15458)), 
-                            new XAttribute(Strings.StringTable.Get(15500), presentation.Slides[slideIndex].Transition.Effect == 0 ? Strings.StringTable.Get(15512) : ""), 
+                            new XAttribute(Strings.StringTable.Get(15500), presentation.Slides[slideIndex].Transition.Effect == PSlideTransitionEffect.None ? Strings.StringTable.Get(15512) : ""), 
                             background});
 
                 // Shapes are sorted in place, so the order of presentation.Slides[...].Shapes

@@ -542,7 +542,7 @@ namespace PowerPointExport
 
                     try { fontShadow = sourceShape.TextFrame.TextRange.Font.Shadow; } catch { }
 
-                    if (shapeType != MsoShapeType.msoTextEffect && fontShadow == 0)
+                    if (shapeType != MsoShapeType.msoTextEffect && fontShadow == MsoTriState.msoFalse)
                     {
                         if (converter.Environment.PowerPointVersion.Value != PowerPointVersion.PowerPoint_2003)
                             hasTextEffects = HasTextEffects();
@@ -1136,7 +1136,7 @@ namespace PowerPointExport
                 if (range.Font.Fill.Type != MsoFillType.msoFillSolid)
                     result = true;
 
-                if (range.Font.Reflection.Type != 0)
+                if (range.Font.Reflection.Type != MsoReflectionType.msoReflectionTypeNone)
                     result = true;
 
                 if (range.Font.Shadow.Type != MsoShadowType.msoShadowMixed)

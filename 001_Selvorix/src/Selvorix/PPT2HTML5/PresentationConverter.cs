@@ -204,7 +204,7 @@ namespace Selvorix.PPT2HTML5
                     (PowerPointVersion?)float.Parse( objPPT.Version.Split( '.' )[0] );
 
                 // конвертировать можно, начиная с версии 12
-                return new EnvironmentInfo( (int)ppVersion >= 12 && ppVersion.HasValue, ppVersion, string.Empty );
+                return new EnvironmentInfo( ppVersion >= PowerPointVersion.PowerPoint_2007 && ppVersion.HasValue, ppVersion, string.Empty );
             }
             catch
             {
