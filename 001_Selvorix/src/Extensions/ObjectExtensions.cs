@@ -8,15 +8,15 @@ namespace Extensions
     internal static class ObjectExtensions
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static String ToStringOrNull(this object o)
+        public static String ToStringOrNull(this object value)
         {
-            return o?.ToString();
+            return value?.ToString();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static String EnumToStringOrNull(this Enum o)
+        public static String EnumToStringOrNull(this Enum value)
         {
-            return o?.ToString();
+            return value?.ToString();
         }
 
     }

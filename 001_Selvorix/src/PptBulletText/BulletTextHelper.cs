@@ -18,11 +18,11 @@ namespace PptBulletText
 		/// PrivateUseEnd, both inclusive. An empty range returns false.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static bool HasPrivateUseCharacter(Microsoft.Office.Interop.PowerPoint.TextRange o)
+		public static bool HasPrivateUseCharacter(Microsoft.Office.Interop.PowerPoint.TextRange range)
 		{
 			// Characters(-1, -1) yields every character of the range, one TextRange each, so each
 			// Text is checked by its first UTF-16 unit.
-			foreach (Microsoft.Office.Interop.PowerPoint.TextRange character in o.Characters(-1, -1))
+			foreach (Microsoft.Office.Interop.PowerPoint.TextRange character in range.Characters(-1, -1))
 			{
 				// Only the first code unit is read. A character outside the Basic Multilingual
 				// Plane appears as a surrogate, which never falls in this range.
@@ -43,25 +43,25 @@ namespace PptBulletText
 		/// unhandled type.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public static string GetBulletText(Microsoft.Office.Interop.PowerPoint.BulletFormat o)
+		public static string GetBulletText(Microsoft.Office.Interop.PowerPoint.BulletFormat bullet)
 		{
 			// Reading bullet properties through interop can throw. Any exception gives an empty
 			// string, so a bad bullet drops its prefix instead of failing the whole conversion.
 			try
 			{
-				if (o.Type == Microsoft.Office.Interop.PowerPoint.PpBulletType.ppBulletNone)
+				if (bullet.Type == Microsoft.Office.Interop.PowerPoint.PpBulletType.ppBulletNone)
 				{
 					return string.Empty;
 				}
-				if (o.Type == Microsoft.Office.Interop.PowerPoint.PpBulletType.ppBulletUnnumbered)
+				if (bullet.Type == Microsoft.Office.Interop.PowerPoint.PpBulletType.ppBulletUnnumbered)
 				{
 					// The default is the bullet's own code point as text. Codes with no case below
 					// pass through unchanged, so a code that char.ConvertFromUtf32 rejects throws
 					// and ends in the catch.
-					string bulletText = char.ConvertFromUtf32(o.Character);
+					string bulletText = char.ConvertFromUtf32(bullet.Character);
 					// The listed codes become numeric HTML character references. The result is
 					// inserted as markup, so the ampersand must not be escaped later.
-					switch (o.Character)
+					switch (bullet.Character)
 					{
 					case 8226:
 						bulletText = "&bull;";
@@ -94,10 +94,10 @@ namespace PptBulletText
 				}
 				// Numbered bullets print the paragraph's current number taken from PowerPoint, not
 				// a number counted here.
-				if (o.Type == Microsoft.Office.Interop.PowerPoint.PpBulletType.ppBulletNumbered)
+				if (bullet.Type == Microsoft.Office.Interop.PowerPoint.PpBulletType.ppBulletNumbered)
 				{
 					string suffix = "";
-					switch (o.Style)
+					switch (bullet.Style)
 					{
 					case Microsoft.Office.Interop.PowerPoint.PpNumberedBulletStyle.ppBulletStyleMixed:
 					case Microsoft.Office.Interop.PowerPoint.PpNumberedBulletStyle.ppBulletAlphaLCPeriod:
@@ -146,7 +146,7 @@ namespace PptBulletText
 					}
 					// Number is the value PowerPoint computed for this paragraph. For example,
 					// Number 3 with an empty suffix gives "3".
-					return $"{o.Number}{suffix}";
+					return $"{bullet.Number}{suffix}";
 				}
 			}
 			catch

@@ -8,11 +8,11 @@ namespace Utilities
     internal static class SafeCall
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static void TryInvoke(Action o)
+        public static void TryInvoke(Action action)
         {
             try
             {
-                o();
+                action();
             }
             catch
             {
@@ -47,27 +47,27 @@ namespace Utilities
 
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static T? ParseNullable<T>(this string o)
+        public static T? ParseNullable<T>(this string text)
             where T : struct
         {
             // Stays null for null, empty or whitespace-only input, and when conversion fails or
             // the converter rejects the text.
-            T? t = null;
+            T? result = null;
 
             try
             {
 
-                if (!String.IsNullOrEmpty(o) && o.Trim().Length > 0)
+                if (!String.IsNullOrEmpty(text) && text.Trim().Length > 0)
                 {
-                    var c = System.ComponentModel.TypeDescriptor.GetConverter(typeof(T));
+                    var converter = System.ComponentModel.TypeDescriptor.GetConverter(typeof(T));
 
-                    t = (T)c.ConvertFrom(o);
+                    result = (T)converter.ConvertFrom(text);
                   
                 }
             }
             catch { }
 
-            return t;
+            return result;
         }
     }
 }

@@ -461,9 +461,9 @@ namespace Selvorix.PPT2HTML5
                     // With no scale given, a single factor is taken from the limiting side so
                     // slides keep their proportions. For example, maxWidth 800 on a 720-point-wide
                     // slide gives 800 / (720 * 0.01) * 0.01 ≈ 1.11.
-                    float scale1 =
+                    float scaleX =
                         0;
-                    float scale2 =
+                    float scaleY =
                         0;
 
                     // A box taller than the slide's shape fits by width and a wider one fits by
@@ -471,32 +471,32 @@ namespace Selvorix.PPT2HTML5
                     // 960x540 slide uses 800 / 960 ≈ 0.83 for both axes.
                     if( maxHeight * GetOpenedResult().Presentation.Width > maxWidth * GetOpenedResult().Presentation.Height )
                     {
-                        scale1 =
+                        scaleX =
                             (float)( maxWidth / ( GetOpenedResult().Presentation.Width * 0.01 ) * 0.01 );
-                        scale2 =
-                            scale1;
+                        scaleY =
+                            scaleX;
                     }
                     else if( maxHeight * GetOpenedResult().Presentation.Width < maxWidth * GetOpenedResult().Presentation.Height )
                     {
-                        scale2 =
+                        scaleY =
                             (float)( maxHeight / ( GetOpenedResult().Presentation.Height * 0.01 ) * 0.01 );
-                        scale1 =
-                            scale2;
+                        scaleX =
+                            scaleY;
                     }
                     else
                     {
                         // When the box has the slide's proportions, width and height are scaled
                         // separately and come to the same factor.
-                        scale1 =
+                        scaleX =
                             (float)( maxWidth / ( GetOpenedResult().Presentation.Width * 0.01 ) * 0.01 );
-                        scale2 =
+                        scaleY =
                             (float)( maxHeight / ( GetOpenedResult().Presentation.Height * 0.01 ) * 0.01 );
 
                     }
 
                     result.Thumbs =
                         _presentationExtractor.ExportSlideImages(
-                            thumbsFolder, scale1, scale2, imageFormat );
+                            thumbsFolder, scaleX, scaleY, imageFormat );
                 }
                 return result;
             }
