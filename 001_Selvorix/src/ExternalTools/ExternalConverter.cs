@@ -17,7 +17,7 @@ namespace ExternalTools
         private void ExtractPrimaryTool()
         {
             string fileName = Path.Combine(presentation.TempFolder, "mp3.exe");
-            if(File.Exists(fileName)== true)
+            if (File.Exists(fileName))
             {
                 return;
             }
@@ -32,7 +32,7 @@ namespace ExternalTools
         private void ExtractSecondaryTool()
         {
             var fileName = Path.Combine(presentation.TempFolder, "ogg.exe");
-            if (File.Exists(fileName) == true)
+            if (File.Exists(fileName))
             {
                 return;
             }
@@ -63,7 +63,7 @@ namespace ExternalTools
                 var tempWavFile = Path.Combine(presentation.TempFolder, Path.GetFileNameWithoutExtension(mp3) + ".wav");
                 using (var process = new System.Diagnostics.Process())
                 {
-                    process.StartInfo.FileName = Path.Combine(new string[] { presentation.TempFolder + "\\" + "mp3.exe" });
+                    process.StartInfo.FileName = presentation.TempFolder + "\\" + "mp3.exe";
                     process.StartInfo.UseShellExecute = false;
                     process.StartInfo.CreateNoWindow = true;
                     process.StartInfo.RedirectStandardOutput = false;
@@ -100,7 +100,7 @@ namespace ExternalTools
 
                 using (var process = new System.Diagnostics.Process())
                 {
-                    process.StartInfo.FileName = Path.Combine(new string[] { presentation.TempFolder + "\\" + "ogg.exe" });
+                    process.StartInfo.FileName = presentation.TempFolder + "\\" + "ogg.exe";
                     process.StartInfo.UseShellExecute = false;
                     process.StartInfo.CreateNoWindow = true;
                     process.StartInfo.RedirectStandardOutput = false;

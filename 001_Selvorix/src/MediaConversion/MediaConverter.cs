@@ -172,7 +172,7 @@ namespace MediaConversion
 
                 using (var process = new Process())
                 {
-                    process.StartInfo.FileName = System.IO.Path.Combine(Path);
+                    process.StartInfo.FileName = Path;
                     process.StartInfo.UseShellExecute = false;
                     process.StartInfo.CreateNoWindow = true;
 
