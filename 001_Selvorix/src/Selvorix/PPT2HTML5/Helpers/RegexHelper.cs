@@ -53,15 +53,15 @@ namespace Selvorix.PPT2HTML5.Helpers
                 }
                 else
                 {
-                    Group first = item.Groups["start"];
-                    Group second = item.Groups["end"];
+                    Group startGroup = item.Groups["start"];
+                    Group endGroup = item.Groups["end"];
 
-                    if (first.Success || second.Success)
+                    if (startGroup.Success || endGroup.Success)
                     {
                         // A missing or empty start bound falls back to minValue, and a missing or
                         // empty end falls back to maxValue.
-                        int start = first.Success && first.Value.Length > 0 ? int.Parse(first.Value) : minValue;
-                        int end = second.Success && second.Value.Length > 0 ? int.Parse(second.Value) : maxValue;
+                        int start = startGroup.Success && startGroup.Value.Length > 0 ? int.Parse(startGroup.Value) : minValue;
+                        int end = endGroup.Success && endGroup.Value.Length > 0 ? int.Parse(endGroup.Value) : maxValue;
                         // If start exceeds end, the item yields nothing.
                         for (int i = start; i <= end; i++)
                         {
