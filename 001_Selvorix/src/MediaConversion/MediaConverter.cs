@@ -72,12 +72,12 @@ namespace MediaConversion
             // produced.
             if (outputAudioFormat == AudioFormat.MP3)
             {
-                CallFfmpeg(audioInputPath, fileToWriteTo, "mp3", "mp3");
+                CallFfmpeg(audioInputPath, fileToWriteTo, "mp3");
             }
 
             if (outputAudioFormat == AudioFormat.OggVorbis)
             {
-                CallFfmpeg(audioInputPath, fileToWriteTo, "ogg", "ogg");
+                CallFfmpeg(audioInputPath, fileToWriteTo, "ogg");
             }
         }
 
@@ -110,17 +110,17 @@ namespace MediaConversion
             // output.
             if (outputVideoFormat == VideoFormat.MP4)
             {
-                CallFfmpeg(videoInputPath, fileToWriteTo, "mp4", "mp4");
+                CallFfmpeg(videoInputPath, fileToWriteTo, "mp4");
             }
 
             if (outputVideoFormat == VideoFormat.OggTheora)
             {
-                CallFfmpeg(videoInputPath, fileToWriteTo, "ogv", "ogv");
+                CallFfmpeg(videoInputPath, fileToWriteTo, "ogv");
             }
 
             if (outputVideoFormat == VideoFormat.WebM)
             {
-                CallFfmpeg(videoInputPath, fileToWriteTo, "webm", "webm");
+                CallFfmpeg(videoInputPath, fileToWriteTo, "webm");
             }
         }
         #endregion
@@ -156,13 +156,10 @@ namespace MediaConversion
         /// <param name="outputFileName">
         /// The output File Name.
         /// </param>
-        /// <param name="extension">
-        /// The extension.
-        /// </param>
         /// <param name="designation">
         /// The designation.
         /// </param>
-        private static void CallFfmpeg(string path, string outputFileName, string extension, string designation)
+        private static void CallFfmpeg(string path, string outputFileName, string designation)
         {
             // Any failure, from unpacking the tool to starting the process, is swallowed, so
             // callers cannot tell whether the output file was written.
